@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Stores a terrain identifier string on the object.
+/// </summary>
+public class EasyRoads3DTerrainID : MonoBehaviour {
+public string terrainid;
+}
