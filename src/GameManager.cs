@@ -43,11 +43,13 @@ public class GameManager : MonoBehaviour {
 	{
 		Debug.Log ("ButtonRestart");
 		if (PlayerPrefs.GetInt ("levelCurrent") == 1) {
-			// Level 1 has Mars and Moon scene variants, and Mars is checked first.
+			// Level 1 has Earth, Mars and Moon scene variants, and Mars is checked first.
 			if (PlayerPrefs.GetInt ("Mars") == 1) {
 				Application.LoadLevel ("Game 0mars");
 			} else if (PlayerPrefs.GetInt ("Moon") == 1) {
 				Application.LoadLevel ("Game 0moon");
+			} else {
+				Application.LoadLevel ("Game 0");
 			}
 		}
 		else if (PlayerPrefs.GetInt ("Sputnik") == 0) {

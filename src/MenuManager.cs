@@ -367,15 +367,15 @@ public class MenuManager : MonoBehaviour {
 	{
 		bool pause;
 
-		// The "pause" pref is 0 or 1; each call flips it and the icon together. Pause 1 enables
-		// the listener.
-		if (PlayerPrefs.GetInt("pause") == 0) {
-				PlayerPrefs.SetInt("pause", 1);
+		// The "sound" pref is 0 or 1; each call flips it and the icon together. Sound 1 enables
+		// the listener, as PlayerPrefsLoad reads it at start.
+		if (PlayerPrefs.GetInt("sound") == 0) {
+				PlayerPrefs.SetInt("sound", 1);
 				pause = true;
 				ImageSoundButton.sprite = SoundEnabled;
 		}
 		else {
-				PlayerPrefs.SetInt("pause", 0);
+				PlayerPrefs.SetInt("sound", 0);
 				pause = false;
 				ImageSoundButton.sprite = SoundDisabled;
 		}
