@@ -9,7 +9,7 @@ public class FakeLoading : MonoBehaviour {
 	private float percent; //Прогресс в диапазоне от 0.0 до 1.0
 	private float time;
 	private float speed;
-	private float fs;
+	private float speedTimer;
 	
 	private void Awake() {
 		time=0;
@@ -18,10 +18,10 @@ public class FakeLoading : MonoBehaviour {
 	
 
 	void Update()
-	{fs+=Time.deltaTime*Random.Range(0.25f,1.5f);
-		if(fs>1)
+	{speedTimer+=Time.deltaTime*Random.Range(0.25f,1.5f);
+		if(speedTimer>1)
 		{speed=Random.Range(0.1f,3.0f);
-			fs=0;}
+			speedTimer=0;}
 
 		// At speed 3, a FakeLoadingTime of 3 fills in 1 real second, and at 0.1 it takes 30.
 		time+=Time.deltaTime*speed;

@@ -365,22 +365,22 @@ public class MenuManager : MonoBehaviour {
 
 	public void btnSoundOnOff()
 	{
-		bool pause;
+		bool soundOn;
 
 		// The "sound" pref is 0 or 1; each call flips it and the icon together. Sound 1 enables
 		// the listener, as PlayerPrefsLoad reads it at start.
 		if (PlayerPrefs.GetInt("sound") == 0) {
 				PlayerPrefs.SetInt("sound", 1);
-				pause = true;
+				soundOn = true;
 				ImageSoundButton.sprite = SoundEnabled;
 		}
 		else {
 				PlayerPrefs.SetInt("sound", 0);
-				pause = false;
+				soundOn = false;
 				ImageSoundButton.sprite = SoundDisabled;
 		}
         // Looks the camera up by name, so the object must be called "Main Camera".
-        GameObject.Find("Main Camera").GetComponent<AudioListener>().enabled = (pause)? true:false;
+        GameObject.Find("Main Camera").GetComponent<AudioListener>().enabled = (soundOn)? true:false;
 	}
 
 	void Awake () {

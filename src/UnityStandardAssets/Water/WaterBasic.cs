@@ -9,11 +9,11 @@ namespace UnityStandardAssets.Water
     {
         private void Update()
         {
-            var wb = GetComponent<Renderer>();
-            if (!wb)
+            var waterRenderer = GetComponent<Renderer>();
+            if (!waterRenderer)
                 return;
 
-            var mat = wb.sharedMaterial;
+            var mat = waterRenderer.sharedMaterial;
             if (!mat)
                 return;
 
