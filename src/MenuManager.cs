@@ -351,7 +351,7 @@ public class MenuManager : MonoBehaviour {
 		}
 		
 		// инициализация музыки
-		CameraAudioListener.enabled = (PlayerPrefs.GetInt("sound") == 1)? true : false;
+		CameraAudioListener.enabled = PlayerPrefs.GetInt("sound") == 1;
     }
 
 	// звездочки
@@ -380,7 +380,7 @@ public class MenuManager : MonoBehaviour {
 				ImageSoundButton.sprite = SoundDisabled;
 		}
         // Looks the camera up by name, so the object must be called "Main Camera".
-        GameObject.Find("Main Camera").GetComponent<AudioListener>().enabled = (soundOn)? true:false;
+        GameObject.Find("Main Camera").GetComponent<AudioListener>().enabled = soundOn;
 	}
 
 	void Awake () {
